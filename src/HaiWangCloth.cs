@@ -9,21 +9,24 @@ public class HaiWangCloth : MonoBehaviour
 	public bool isReturn;
 	public float speed = 10f;
 
+	/// <summary>
+	/// 衣架上的位置，相对衣柜（衣柜缩放提示时衣服跟着衣柜动）
+	/// </summary>
 	Vector3 OriginPos;
 
 	void Awake()
 	{
-		OriginPos = transform.position;
+		OriginPos = transform.localPosition;
 	}
 
 	void Update()
 	{
 		if (isReturn)
 		{
-			transform.position = Vector3.Lerp(transform.position, OriginPos, speed * Time.deltaTime);
-			if (Vector3.Distance(transform.position, OriginPos) < 0.05f)
+			transform.localPosition = Vector3.Lerp(transform.localPosition, OriginPos, speed * Time.deltaTime);
+			if (Vector3.Distance(transform.localPosition, OriginPos) < 0.05f)
 			{
-				transform.position = OriginPos;
+				transform.localPosition = OriginPos;
 				isReturn = false;
 			}
 		}
@@ -36,7 +39,7 @@ public class HaiWangCloth : MonoBehaviour
 	{
 		if (!b)
 		{
-			transform.position = OriginPos;
+			transform.localPosition = OriginPos;
 		}
 		gameObject.SetActive(b);
 	}
