@@ -379,8 +379,9 @@ public class TuXingControl : MonoBehaviour
                     // The slide tip appears only in the first round, because RETURN clears isfir.
                     if (isfir)
                     {
-                        Instantiate(Tipofslideobj).transform.parent = GameObject.Find("Tool").transform;
-                        Tipofslideobj.transform.FindChild("finger").GetComponent<tipofpositionforscreen>().start = true;
+                        GameObject slide = Instantiate(Tipofslideobj);
+                        slide.transform.parent = GameObject.Find("Tool").transform;
+                        slide.transform.FindChild("finger").GetComponent<tipofpositionforscreen>().start = true;
                     }
                     StartCoroutine(MoveTopos(camerapoint03));
                     // A destroyed ball tests false here, so the balls move only if all four still
@@ -420,8 +421,9 @@ public class TuXingControl : MonoBehaviour
                                 BabySystem.EventCount("拟人土星-点陀螺开始游戏");
                                 if (isfir)
                                 {
-                                    Instantiate(Tipofslideobj).transform.parent = GameObject.Find("Tool").transform;
-                                    Tipofslideobj.transform.FindChild("finger").GetComponent<tipofpositionforscreen>().start = true; 
+                                    GameObject slide = Instantiate(Tipofslideobj);
+                                    slide.transform.parent = GameObject.Find("Tool").transform;
+                                    slide.transform.FindChild("finger").GetComponent<tipofpositionforscreen>().start = true; 
                                 }
                                 SetState(TUXING_STATE.XUANZHUAN);
                                 StartCoroutine(MoveTopos(camerapoint03));
