@@ -19,19 +19,21 @@ public static class DiQiu
 		return Art.Prefab(Thing(name, at, color));
 	}
 
+	static readonly Color dry = new Color(0.6f, 0.45f, 0.25f, 1);
+
 	static Material Dry(string name)
 	{
 		Material m = new Material();
 		m.name = name;
-		m.color = new Color(0.6f, 0.45f, 0.25f, 1);
+		m.color = dry;
 		return m;
 	}
 
 	public static void Build()
 	{
-		Vector3 look = V(30, 0, 0);
-		Art.Stage(V(0, 8, -12), look);
-		GameObject start = Art.Make("camerapoint01", V(0, 8, -12));
+		Vector3 from = V(0, 8, -12), look = V(30, 0, 0);
+		Art.Stage(from, look);
+		GameObject start = Art.Make("camerapoint01", from);
 		start.transform.eulerAngles = look;
 		GameObject play = Art.Make("camerapoint02", V(0, 7.5f, -11.5f));
 		play.transform.eulerAngles = look;
@@ -59,7 +61,7 @@ public static class DiQiu
 		// The garden: Earth_floor's own colour is the dry ground (clear while green); its origin is on
 		// the ground in front of the earth, its box the whole ground. The lake lies on it.
 		GameObject land = Art.Make("NormallEarth");
-		Art.Box(Thing("Earth_floor", V(0, 0, -3), new Color(0.6f, 0.45f, 0.25f, 0), land.transform), V(14, 0.5f, 10)).center = V(0, -0.25f, 2);
+		Art.Box(Thing("Earth_floor", V(0, 0, -3), new Color(dry.r, dry.g, dry.b, 0), land.transform), V(14, 0.5f, 10)).center = V(0, -0.25f, 2);
 		Art.Box(Thing("water", V(-3.5f, 0, 1.5f), blue, land.transform), V(3, 0.1f, 2));
 		Thing("bole", V(3, 1, 0.5f), brown, land.transform);
 		Thing("rock", V(-5.5f, 0.5f, 0), new Color(0.5f, 0.5f, 0.5f, 1), land.transform);
