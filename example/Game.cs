@@ -122,7 +122,7 @@ public static class Game
 		for (int i = from; i < args.Length; i++)
 		{
 			string step = args[i];
-			Player.Print("> " + step + (i + 1 < args.Length ? " " + args[i + 1] : ""));
+			Player.Print("> " + string.Join(" ", args, i, Math.Min(Arity(args, i) + 1, args.Length - i)));
 			switch (step)
 			{
 				case "wait": Wait(Number(args[++i])); break;
@@ -131,8 +131,7 @@ public static class Game
 				case "hold": Hold(args[++i], Number(args[++i])); break;
 				case "drag":
 					string name = args[++i];
-					float x;
-					if (float.TryParse(args[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
+					if (IsNumber(args[i + 1]))
 						Drag(name, new Vector3(Number(args[++i]), Number(args[++i]), Number(args[++i])));
 					else Drag(name, args[++i]);
 					break;
@@ -146,4 +145,21 @@ public static class Game
 	}
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+	static bool IsNumber(string s)
+	{
+		float x;
+		return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+	}
+
+	static int Arity(string[] args, int i)
+	{
+		switch (args[i])
+		{
+			case "tapat": return 3;
+			case "hold": return 2;
+			case "drag": return i + 2 < args.Length && IsNumber(args[i + 2]) ? 4 : 2;
+			default: return 1;
+		}
+	}
 }
