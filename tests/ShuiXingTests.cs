@@ -14,7 +14,7 @@ public class ShuiXingTests
 		for (int f = 0; f < 180; f++)
 		{
 			Player.Frame();
-			for (int i = 0; i < 2; i++) lowest[i] = Mathf.Min(lowest[i], items[i].position.y);
+			for (int i = 0; i < 2; i++) lowest[i] = System.Math.Min(lowest[i], items[i].position.y);
 		}
 		Game.Tap("OperationTip");
 		Game.Tap("OperationTip");

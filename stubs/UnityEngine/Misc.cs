@@ -45,7 +45,7 @@ namespace UnityEngine
 	/// <summary>A plain orthographic projection along the camera's forward; orthographicSize is half the screen's height in units.</summary>
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 5;
+		const float orthographicSize = 5;
 
 		public static Camera main
 		{

@@ -54,7 +54,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -219,7 +218,7 @@ namespace UnityEngine
 		}
 		internal void Attach(Transform p) { up_ = p; p.children.Add(this); }
 
-		public Transform root { get { return up_ == null ? this : up_.root; } }
+		internal Transform root { get { return up_ == null ? this : up_.root; } }
 
 		public Transform Find(string n)
 		{
@@ -235,7 +234,7 @@ namespace UnityEngine
 		}
 		[Obsolete] public Transform FindChild(string n) { return Find(n); }
 
-		public Vector3 lossyScale
+		internal Vector3 lossyScale
 		{
 			get { return up_ == null ? localScale : Vector3.Scale(up_.lossyScale, localScale); }
 		}
@@ -257,7 +256,7 @@ namespace UnityEngine
 		}
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
+		internal Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -275,7 +274,6 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -65,7 +65,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool isTrigger, enabled = true;
+		public bool isTrigger;
 
 		public Rigidbody attachedRigidbody
 		{
@@ -82,7 +82,7 @@ namespace UnityEngine
 
 		internal virtual bool Cast(Ray ray, out float distance) { distance = 0; return false; }
 		internal virtual void Bounds(out Vector3 min, out Vector3 max) { min = max = transform.position; }
-		internal bool Live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
+		internal bool Live { get { return !destroyed && gameObject.activeInHierarchy; } }
 	}
 
 	public class BoxCollider : Collider
@@ -203,8 +203,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		const int DefaultRaycastLayers = ~(1 << 2);
+		internal static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 		internal static void Clear() { touching.Clear(); }
