@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public static class Player
 	{
-		public const float FrameTime = 1f / 60f, FixedTime = 0.02f;
+		const float FrameTime = 1f / 60f, FixedTime = 0.02f;
 
 		static readonly List<GameObject> world = new List<GameObject>();
 		static readonly List<Component> all = new List<Component>();
@@ -34,7 +34,7 @@ namespace UnityEngine
 		public static bool Quiet;
 		public static string DataPath = System.IO.Path.Combine(
 			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Planets");
-		public static int FrameCount { get; private set; }
+		static int FrameCount;
 
 		public static void Print(string text)
 		{
