@@ -102,7 +102,6 @@ namespace UnityEngine
 
 		internal override void Tick(float dt)
 		{
-			if (!enabled) return;
 			foreach (AnimationState s in states.Values)
 			{
 				if (!s.playing) continue;

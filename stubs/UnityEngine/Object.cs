@@ -153,20 +153,8 @@ namespace UnityEngine
 		internal virtual void Tick(float dt) { }
 	}
 
-	public class Behaviour : Component
-	{
-		bool on = true;
-		public bool enabled
-		{
-			get { return on; }
-			set
-			{
-				if (on == value) return;
-				on = value;
-				if (gameObject.activeInHierarchy) Player.EnabledChanged(this, value);
-			}
-		}
-	}
+	// No script switches a component on or off, so the stand-in keeps every one enabled.
+	public class Behaviour : Component { }
 
 	public class MonoBehaviour : Behaviour
 	{
@@ -185,8 +173,6 @@ namespace UnityEngine
 			routines.Clear();
 		}
 	}
-
-	public enum Space { World, Self }
 
 	public class Transform : Component
 	{

@@ -253,13 +253,18 @@ namespace UnityEngine
 			}
 			int n = cs.Count;
 			Vector3[] min = new Vector3[n], max = new Vector3[n];
-			for (int i = 0; i < n; i++) cs[i].Bounds(out min[i], out max[i]);
+			Rigidbody[] body = new Rigidbody[n];
+			for (int i = 0; i < n; i++)
+			{
+				cs[i].Bounds(out min[i], out max[i]);
+				body[i] = cs[i].attachedRigidbody;
+			}
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < n; i++)
 				for (int j = i + 1; j < n; j++)
 				{
 					Collider a = cs[i], b = cs[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = body[i], rb = body[j];
 					if (ra == null && rb == null || ra == rb) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !(ra != null && !ra.isKinematic) && !(rb != null && !rb.isKinematic)) continue;

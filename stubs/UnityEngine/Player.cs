@@ -74,8 +74,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in world.ToArray())
 				if (go.transform.parent == null && !go.keep) Kill(go);
-			all.RemoveAll(c => c.destroyed);
-			world.RemoveAll(g => g.destroyed);
+			Purge();
 			loading++;
 			try { build(); }
 			finally { loading--; }
@@ -154,7 +153,7 @@ namespace UnityEngine
 		{
 			b.awoken = true;
 			Call(b, "Awake");
-			if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
+			if (!b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
 		}
 
 		internal static List<GameObject> ActiveSet(GameObject go) { return Tree(go).FindAll(g => g.activeInHierarchy); }
@@ -175,22 +174,15 @@ namespace UnityEngine
 					if (on)
 					{
 						if (!b.awoken) Wake(b);
-						else if (b.enabled) Call(b, "OnEnable");
+						else Call(b, "OnEnable");
 					}
 					else
 					{
-						if (b.awoken && b.enabled) Call(b, "OnDisable");
+						if (b.awoken) Call(b, "OnDisable");
 						b.StopAllCoroutines();
 					}
 				}
 			}
-		}
-
-		internal static void EnabledChanged(Behaviour b, bool on)
-		{
-			MonoBehaviour m = b as MonoBehaviour;
-			if (m == null || loading > 0 || !m.awoken) return;
-			Call(m, on ? "OnEnable" : "OnDisable");
 		}
 
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
@@ -281,6 +273,12 @@ namespace UnityEngine
 				if (d.Key is GameObject) Kill((GameObject)d.Key);
 				else if (!d.Key.destroyed) Kill((Component)d.Key);
 			}
+			Purge();
+		}
+
+		// Drops what has been destroyed or has ended from the live lists.
+		static void Purge()
+		{
 			all.RemoveAll(c => c.destroyed);
 			world.RemoveAll(g => g.destroyed);
 			routines.RemoveAll(r => r.done);
@@ -301,7 +299,7 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b != null && b.awoken && !c.destroyed)
 			{
-				if (b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
+				if (c.gameObject.activeInHierarchy) Call(b, "OnDisable");
 				Call(b, "OnDestroy");
 				b.StopAllCoroutines();
 			}
@@ -344,7 +342,7 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && b.awoken && b.enabled && !b.destroyed && go.activeInHierarchy) Call(b, message, arg);
+				if (b != null && b.awoken && !b.destroyed && go.activeInHierarchy) Call(b, message, arg);
 			}
 		}
 
@@ -353,7 +351,7 @@ namespace UnityEngine
 			foreach (Component c in Active())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, message);
+				if (b != null && b.started && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, message);
 			}
 		}
 
@@ -362,7 +360,7 @@ namespace UnityEngine
 			foreach (Component c in Active())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b == null || b.started || !b.awoken || !b.enabled) continue;
+				if (b == null || b.started || !b.awoken) continue;
 				b.started = true;
 				Call(b, "Start");
 			}
