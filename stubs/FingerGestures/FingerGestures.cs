@@ -39,7 +39,7 @@ public class DragRecognizer : MonoBehaviour
 		if (drag == null) return;
 		drag.DeltaMove = t.position - last;
 		last = t.position;
-		if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
+		if (t.phase == TouchPhase.Ended)
 		{
 			if (drag.Phase != ContinuousGesturePhase.None) Raise(ContinuousGesturePhase.Ended);
 			drag = null;

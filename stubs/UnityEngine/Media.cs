@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+	public enum WrapMode { Once = 1, Loop = 2 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
 	public class AnimationClip : Object
@@ -187,7 +187,6 @@ namespace UnityEngine
 				if (!own) { sharedMaterial = sharedMaterial == null ? new Material() : new Material(sharedMaterial); own = true; }
 				return sharedMaterial;
 			}
-			set { sharedMaterial = value; own = true; }
 		}
 
 		internal override void Cloned(Component original) { own = false; }
@@ -200,14 +199,13 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public Color startColor = Color.white;
-		bool playing = true;
 
-		public void Play() { playing = true; }
+		public void Play() { }
 
 		internal override void Tick(float dt)
 		{
 			RaycastHit hit;
-			if (playing && Physics.Raycast(new Ray(transform.position, transform.forward), out hit))
+			if (Physics.Raycast(new Ray(transform.position, transform.forward), out hit))
 				Player.SendTo(hit.collider.gameObject, "OnParticleCollision", gameObject);
 		}
 	}

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): time, touch input, the camera, resources,
 // preferences, the application and the log.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -12,13 +11,11 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -31,7 +28,7 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetMouseButton(int button)
 		{
-			return button == 0 && touches.Length > 0 && touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled;
+			return button == 0 && touches.Length > 0 && touches[0].phase != TouchPhase.Ended;
 		}
 		public static Vector3 mousePosition { get { return touches.Length > 0 ? (Vector3)touches[0].position : Vector3.zero; } }
 	}
@@ -89,8 +86,7 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, string> strings = new Dictionary<string, string>();
-		public static void SetString(string key, string value) { strings[key] = value; }
+		public static void SetString(string key, string value) { }
 	}
 
 	public static class Application

@@ -141,10 +141,9 @@ namespace UnityEngine
 		[NonSerialized] GameObject owner;
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public string tag { get { return owner.tag; } }
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public T[] GetComponentsInChildren<T>() where T : class { return owner.GetComponentsInChildren<T>(); }
 
 		// Called on the copy after the fields have been copied, so that a component can give the
 		// copy its own state where a plain field copy would share it.

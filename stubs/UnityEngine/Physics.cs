@@ -6,14 +6,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotationX = 16, FreezeRotationZ = 64,
+		FreezePosition = 14, FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component
@@ -26,7 +25,6 @@ namespace UnityEngine
 
 		public bool freezeRotation
 		{
-			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
 			set { constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation; }
 		}
 
@@ -35,9 +33,7 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Force: force += f / mass; break;
-				case ForceMode.Acceleration: force += f; break;
 				case ForceMode.Impulse: impulse += f / mass; break;
-				case ForceMode.VelocityChange: impulse += f; break;
 			}
 		}
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
