@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static Touch[] Touches = new Touch[0];
 		public static bool Quiet;
 		public static string DataPath = System.IO.Path.Combine(
-			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Planets");
+			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "Planets");
 		static int FrameCount;
 
 		public static void Print(string text)
