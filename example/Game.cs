@@ -28,6 +28,7 @@ public static class Game
 
 	public static void Begin(string scene)
 	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Player.Reset();
 		foreach (KeyValuePair<string, KeyValuePair<int, Action>> p in Planets) Player.Scenes[p.Key] = p.Value.Value;
 		Player.Load(Start.Build);
@@ -44,54 +45,57 @@ public static class Game
 		return go;
 	}
 
-	static Vector2 Screen(Vector3 world)
+	// A child touches the screen only: a point off it is refused.
+	static Vector2 Screen(Vector3 world, string what)
 	{
-		return Camera.main.WorldToScreenPoint(world);
+		Vector3 at = Camera.main.WorldToScreenPoint(world);
+		if (at.x < 0 || at.x > UnityEngine.Screen.width || at.y < 0 || at.y > UnityEngine.Screen.height)
+			throw new ArgumentException(what + " is off the screen");
+		return at;
 	}
 
-	static void Touch(Vector2 at, TouchPhase phase, Vector2 delta)
+	static void Touch(Vector2 at, TouchPhase phase)
 	{
-		Player.Touches = new[] { new Touch { position = at, deltaPosition = delta, phase = phase } };
+		Player.Touches = new[] { new Touch { position = at, phase = phase } };
 		Player.Frame();
 	}
 
 	public static void Wait(float seconds) { Player.Run(seconds); }
 
-	public static void TapAt(Vector3 world)
+	public static void TapAt(Vector3 world) { TapAt(world, "the point " + world); }
+
+	static void TapAt(Vector3 world, string what)
 	{
-		Vector2 at = Screen(world);
-		Touch(at, TouchPhase.Began, Vector2.zero);
-		Touch(at, TouchPhase.Ended, Vector2.zero);
+		Vector2 at = Screen(world, what);
+		Touch(at, TouchPhase.Began);
+		Touch(at, TouchPhase.Ended);
 		Player.Touches = new Touch[0];
 	}
 
-	public static void Tap(string name) { TapAt(Find(name).transform.position); }
+	public static void Tap(string name) { TapAt(Find(name).transform.position, name); }
 
 	public static void Hold(string name, float seconds)
 	{
-		Vector2 at = Screen(Find(name).transform.position);
-		Touch(at, TouchPhase.Began, Vector2.zero);
-		for (int i = 1; i < seconds * 60; i++) Touch(at, TouchPhase.Stationary, Vector2.zero);
-		Touch(at, TouchPhase.Ended, Vector2.zero);
+		Vector2 at = Screen(Find(name).transform.position, name);
+		Touch(at, TouchPhase.Began);
+		for (int i = 1; i < seconds * 60; i++) Touch(at, TouchPhase.Stationary);
+		Touch(at, TouchPhase.Ended);
 		Player.Touches = new Touch[0];
 	}
 
 	/// <summary>A touch that begins on the object, moves for half a second to the target and ends there.</summary>
-	public static void Drag(string name, Vector3 target)
+	public static void Drag(string name, Vector3 target) { Drag(name, target, "the point " + target); }
+
+	static void Drag(string name, Vector3 target, string what)
 	{
-		Vector2 from = Screen(Find(name).transform.position), to = Screen(target), last = from;
-		Touch(from, TouchPhase.Began, Vector2.zero);
-		for (int i = 1; i <= 30; i++)
-		{
-			Vector2 at = from + (to - from) * (i / 30f);
-			Touch(at, TouchPhase.Moved, at - last);
-			last = at;
-		}
-		Touch(to, TouchPhase.Ended, Vector2.zero);
+		Vector2 from = Screen(Find(name).transform.position, name), to = Screen(target, what);
+		Touch(from, TouchPhase.Began);
+		for (int i = 1; i <= 30; i++) Touch(from + (to - from) * (i / 30f), TouchPhase.Moved);
+		Touch(to, TouchPhase.Ended);
 		Player.Touches = new Touch[0];
 	}
 
-	public static void Drag(string name, string target) { Drag(name, Find(target).transform.position); }
+	public static void Drag(string name, string target) { Drag(name, Find(target).transform.position, target); }
 
 	public static void Show(string name)
 	{

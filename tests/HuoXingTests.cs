@@ -89,6 +89,7 @@ public class HuoXingTests
 		Vector3 gold = car.GoldJewel.position;
 		Transform wheel = car.mCar.Find("Wheel1");
 		Quaternion spin = wheel.localRotation;
+		Game.Wait(2);
 		Game.TapAt(gold);
 		Game.Wait(0.5f);
 		Assert.NotEqual(spin.eulerAngles, wheel.localRotation.eulerAngles);
@@ -121,6 +122,7 @@ public class HuoXingTests
 		MarsCarCrol car = MarsCarCrol.instance;
 		Transform wrong = car.Jewel[car.Jewel.Length - 1];
 		Assert.NotSame(car.GoldJewel, wrong);
+		Game.Wait(2);
 		Game.TapAt(wrong.position);
 		Until(() => car.mode == 1, 10);
 		Game.TapAt(wrong.position);

@@ -50,7 +50,7 @@ public class TuXingTests
 		Assert.False(Run.Said("sound Saturn: TuXing/Fail"));
 
 		// Flung off the stage: Fail, and the leash holds it about 3.7 from Target.
-		Game.Drag("TopSelf", new Vector3(0, 0.35f, -9));
+		Game.Drag("TopSelf", new Vector3(0, 0.35f, -4.6f));
 		Game.Wait(3);
 		Assert.True(Run.Said("sound Saturn: TuXing/Fail"));
 		Assert.InRange(Vector3.Distance(Saturn.TopSelf.transform.position, Saturn.Target.transform.position), 3.5f, 3.75f);
