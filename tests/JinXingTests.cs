@@ -51,6 +51,17 @@ public class JinXingTests
 	}
 
 	[Fact]
+	public void ATapWhileSheIdlesOrRestsGoesOnToTheSecondGlow()
+	{
+		Run.Scene("JinXing");
+		Game.Wait(18);
+		Assert.True(Venus.IsPlaying("Jin_Daiji") || Venus.IsPlaying("Jin_Xiuxian"));
+		Game.Tap("Venus");
+		Game.Wait(3.1f);
+		Assert.True(Venus.IsPlaying("Jin_Kaixin0"));
+	}
+
+	[Fact]
 	public void GlowStepsEveryThreeSecondsThenRisesByATenthBelowOneWhileDancing()
 	{
 		Run.Scene("JinXing");

@@ -19,6 +19,7 @@ namespace UnityEngine
 	{
 		internal AnimationClip clip;
 		internal bool playing;
+		internal float fade = -1; // seconds left before a cross-fade stops it, -1 when none
 		public float time, speed = 1;
 		internal string name { get { return clip.name; } }
 		internal float length { get { return clip.length; } }
@@ -26,7 +27,7 @@ namespace UnityEngine
 		internal bool Loops { get { return clip.wrapMode == WrapMode.Loop; } }
 	}
 
-	/// <summary>Cross-fades are instant: the new clip starts and the others stop at once.</summary>
+	/// <summary>A cross-fade starts the new clip and lets the others play on until it has passed.</summary>
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -59,8 +60,14 @@ namespace UnityEngine
 			Start(s, false);
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
-		public void CrossFade(string name, float fadeLength) { Play(name); }
+		public void CrossFade(string name)
+		{
+			AnimationState s = this[name];
+			if (s == null) return;
+			queue.Clear();
+			foreach (AnimationState o in states.Values) if (o != s && o.playing && o.fade < 0) o.fade = 0.3f;
+			Start(s, false);
+		}
 
 		// PlayNow starts the clip from its beginning at once; CompleteOthers once all others have stopped.
 		public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode mode)
@@ -80,6 +87,7 @@ namespace UnityEngine
 		void Start(AnimationState s, bool rewind)
 		{
 			if (rewind) s.time = 0;
+			s.fade = -1;
 			if (s.playing) return;
 			s.playing = true;
 			Player.Print("anim " + gameObject.name + ": " + s.name);
@@ -88,6 +96,7 @@ namespace UnityEngine
 		static void Stop(AnimationState s)
 		{
 			s.playing = false;
+			s.fade = -1;
 			s.time = 0;
 		}
 
@@ -106,7 +115,7 @@ namespace UnityEngine
 			{
 				if (!s.playing) continue;
 				s.time += dt * s.speed;
-				if (!s.Loops && (s.time >= s.length || s.time < 0)) Stop(s);
+				if (!s.Loops && (s.time >= s.length || s.time < 0) || s.fade >= 0 && (s.fade -= dt) <= 0) Stop(s);
 			}
 			Next();
 		}
@@ -115,7 +124,7 @@ namespace UnityEngine
 		{
 			Dictionary<string, AnimationState> copy = new Dictionary<string, AnimationState>();
 			foreach (KeyValuePair<string, AnimationState> p in states)
-				copy[p.Key] = new AnimationState { clip = p.Value.clip, time = p.Value.time, speed = p.Value.speed, playing = p.Value.playing };
+				copy[p.Key] = new AnimationState { clip = p.Value.clip, time = p.Value.time, speed = p.Value.speed, playing = p.Value.playing, fade = p.Value.fade };
 			states = copy;
 			queue = new List<AnimationState>();
 		}
