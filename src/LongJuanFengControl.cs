@@ -186,8 +186,10 @@ public class LongJuanFengControl : MonoBehaviour {
 		if(mode != CLEAR) {
 			// This only takes effect from DIRTY4 or DIRTY. With mode DIRTY, time = 25 ends the run
 			// on the next Update; in earlier stages, Update's else branch puts time back to 0.
+			// voicecount = 3 plays no more voices now and all three again in the next run.
 			SetMode(DIRTY);
 			time = 25f;
+			voicecount = 3;
 		}
 	}
 

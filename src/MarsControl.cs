@@ -118,6 +118,7 @@ public class MarsControl : MonoBehaviour
                 }
 
                 MarsCar.SetActive(true);
+                Script = (TipofScale)MarsCar.transform.GetComponent("TipofScale");
                 Script.once = true;
                 Script.start = true;
                 EndGameCrol.instance.HideEngBtn();

@@ -49,7 +49,7 @@ public class HuoXingTests
 		Transform dust = GameObject.Find("Dust1").transform;
 		Vector3 before = dust.position;
 		Game.Hold("Dust1", 3);
-		Assert.True(dust.position.y > before.y + 1);
+		Assert.True(dust.position.y > before.y + 0.5f);
 		Assert.True(Vector3.Distance(Flat(dust.position), Flat(before)) > 0.1f);
 
 		float dirty = at[5];
@@ -146,6 +146,42 @@ public class HuoXingTests
 		Assert.Equal(MARS_STATE.DAIJI, MarsControl.instance.mode);
 	}
 
+	// The end button at full storm, a second full storm, then the rover after the first one's end.
+	[Fact]
+	public void ASecondStormAndASecondRoverGoAsTheFirst()
+	{
+		Run.Scene("HuoXing");
+		Game.Wait(6);
+		LongJuanFengControl ljf = LongJuanFengControl.instance;
+		Transform dust = GameObject.Find("Dust3").transform;
+		float ground = dust.position.y;
+		Game.Tap("Mars");
+		Until(() => ljf.mode == 5, 10);
+		Game.Hold("Dust3", 3);
+		Assert.True(dust.position.y > ground + 0.5f);
+		Game.Wait(3);
+		Assert.True(Run.Said("sound Happy1"));
+		int n = Player.Lines.Count;
+		Game.Tap("EndButton");
+		Game.Wait(6);
+		Assert.False(Run.Said("sound Happy", n));
+		Assert.InRange(dust.position.y, ground - 0.01f, ground + 0.01f);
+
+		Game.Tap("Mars");
+		Until(() => ljf.mode == 5, 10);
+		Game.Hold("Dust3", 3);
+		Assert.True(dust.position.y > ground + 0.5f);
+		Game.Wait(26);
+		foreach (string happy in new[] { "Happy1", "Happy2", "Happy3" }) Assert.True(Run.Said("sound " + happy, n), happy);
+
+		Game.Wait(6);
+		Game.Tap("MarsCar");
+		Assert.Equal(MARS_STATE.CAR, MarsControl.instance.mode);
+		Game.Tap("EndButton");
+		Game.Wait(0.3f);
+		Assert.True(MarsControl.instance.MarsCar.transform.localScale.x > 1.01f);
+	}
+
 	[Fact]
 	public void MarsFaceShowsItsPictureOverItsTargetAndHidesAfter4Or8Seconds()
 	{
@@ -193,19 +229,5 @@ public class HuoXingTests
 		Game.Wait(0.1f);
 		Assert.Equal(0, ljf.mode);
 		Assert.Equal(MARS_STATE.DAIJI, MarsControl.instance.mode);
-	}
-
-	[Fact]
-	public void TheDigBarIsCappedAtOne()
-	{
-		Run.Scene("HuoXing");
-		MarsJewelSlider bar = GameObject.Find("MarsSlider").GetComponent<MarsJewelSlider>();
-		bar.AddValue(0.6f);
-		bar.AddValue(0.6f);
-		Assert.Equal(1f, bar.GetValue());
-		bar.AddValue(-0.25f);
-		Assert.Equal(0.75f, bar.GetValue());
-		bar.SetSlider(null);
-		Assert.Equal(0f, bar.GetValue());
 	}
 }

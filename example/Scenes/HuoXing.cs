@@ -57,10 +57,8 @@ public static class HuoXing
 			d.tag = "MarsDust";
 			Art.Ball(d, 0.2f);
 			Art.Paint(d, new Color(0.9f, 0.6f, 0.4f));
-			// No collision response here, so the dust floats (no gravity) and slows down by drag.
-			Rigidbody rb = d.AddComponent<Rigidbody>();
-			rb.useGravity = false;
-			rb.drag = 2;
+			// It lies on the ground until the tornado's area lifts it, and slows down by drag.
+			d.AddComponent<Rigidbody>().drag = 2;
 			d.AddComponent<ConstantForce>();
 		}
 		Art.Box(Art.Make("DustCollider", new Vector3(2.3f, -0.25f, -1.3f), ground.transform), new Vector3(2.5f, 0.5f, 2));

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): colliders, rigid bodies and ray casts. Bodies
 // move under gravity, forces and impulses; overlapping colliders send the trigger and collision
-// messages Unity sends. There is no collision response: bodies pass through each other.
+// messages Unity sends. There is no collision response: bodies pass through each other, but a
+// falling body comes to rest on a solid collider below its centre, the least ground there is.
 using System;
 using System.Collections.Generic;
 
@@ -277,6 +278,27 @@ namespace UnityEngine
 					Contact(key.Key, key.Value, key.Key.isTrigger || key.Value.isTrigger, null, Vector3.zero);
 			touching.Clear();
 			touching.UnionWith(now);
+			Ground(cs, body);
+		}
+
+		// After the messages, which may move a body or make it kinematic.
+		static void Ground(List<Collider> cs, Rigidbody[] body)
+		{
+			for (int i = 0; i < cs.Count; i++)
+			{
+				Rigidbody rb = body[i];
+				if (rb == null || !rb.useGravity || rb.isKinematic || cs[i].isTrigger || !cs[i].Live) continue;
+				for (int j = 0; j < cs.Count; j++)
+				{
+					if (body[j] == rb || cs[j].isTrigger || !cs[j].Live) continue;
+					Vector3 amin, amax, bmin, bmax;
+					cs[i].Bounds(out amin, out amax);
+					cs[j].Bounds(out bmin, out bmax);
+					if (bmax.y >= rb.transform.position.y || !Overlap(cs[i], cs[j], amin, amax, bmin, bmax)) continue;
+					rb.transform.position += Vector3.up * (bmax.y - amin.y);
+					if (rb.velocity.y < 0) rb.velocity.y = 0;
+				}
+			}
 		}
 
 		static bool Overlap(Collider a, Collider b, Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
