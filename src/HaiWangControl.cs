@@ -18,8 +18,11 @@ public class HaiWangControl : MonoBehaviour
 	public GameObject[] Cloth;
 	public GameObject voice;
 
-	HAIWANG_STATE mode;
 	StringUseObj AnimStr;
+	/// <summary>
+	/// 镜头正在去的点；换了点，去旧点的移动就停下
+	/// </summary>
+	Transform CameraTarget;
 
 	void Awake()
 	{
@@ -34,12 +37,23 @@ public class HaiWangControl : MonoBehaviour
 		voice.transform.parent = null;
 	}
 
+	void Update()
+	{
+		// 衣柜打开时镜头移到衣柜前，关上后 DAIJI 再带回 camerapoint02
+		if (YiGuiControl.instance.isMoveCamera && CameraTarget != YiGuiControl.instance.PointOfCamera)
+		{
+			CameraTarget = YiGuiControl.instance.PointOfCamera;
+			StartCoroutine(MoveTopos(CameraTarget));
+		}
+	}
+
 	public void SetState(HAIWANG_STATE state)
 	{
 		switch (state)
 		{
 			case HAIWANG_STATE.DAIJI:
 				canmoveto03 = false;
+				CameraTarget = camerapoint02;
 				StartCoroutine(MoveTopos(camerapoint02));
 				GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("Hai_Daiji"));
 				break;
@@ -50,7 +64,6 @@ public class HaiWangControl : MonoBehaviour
 				GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("Hai_Chuanyifu"));
 				break;
 		}
-		mode = state;
 	}
 
 	/// <summary>
@@ -67,7 +80,7 @@ public class HaiWangControl : MonoBehaviour
 	IEnumerator MoveTopos(Transform tra)
 	{
 		float i = 0;
-		while (true)
+		while (tra == CameraTarget)
 		{
 			Vector3 sourcePos = Camera.main.transform.position;
 			Vector3 sourceRo = Camera.main.transform.eulerAngles;

@@ -9,6 +9,11 @@ public class HaiWangTests
 	static bool[] Worn() { return Array.ConvertAll(HaiWangControl.instance.Cloth, c => c.activeSelf); }
 	static bool[] OnRail() { return Array.ConvertAll(YiGui.Clothes, c => c.activeSelf); }
 
+	static void CameraAt(Transform point)
+	{
+		Assert.True(Vector3.Distance(point.position, Camera.main.transform.position) < 0.1f);
+	}
+
 	static void DoorsAt(float left, float right)
 	{
 		Assert.Equal(left, YiGui.LDoor.transform.localEulerAngles.y, 0.01f);
@@ -20,10 +25,16 @@ public class HaiWangTests
 	{
 		Run.Scene("HaiWang");
 		Game.Tap("Ldoor");
+		Assert.False(YiGui.isOpen);
+		DoorsAt(0, 0);
+		Assert.False(Run.Said("Hai_Yigui"));
 		Game.Wait(6);
 		Game.Tap("Ldoor");
 		Assert.True(YiGui.isOpen);
+		DoorsAt(150, 210);
 		Assert.True(Run.Said("anim HaiWang: Hai_Yigui"));
+		Game.Wait(6);
+		CameraAt(YiGui.PointOfCamera);
 		Assert.False(qiaojijianceban.instance.Isqiaoji);
 
 		int n = Player.Lines.Count;
@@ -51,24 +62,9 @@ public class HaiWangTests
 		Assert.True(Run.Said("sound Close: Close", n) && Run.Said("anim HaiWang: Hai_Daiji", n));
 		Assert.Equal(new[] { false, false, false }, Worn());
 		Assert.Equal(new[] { true, true, true }, OnRail());
+		Game.Wait(6);
+		CameraAt(HaiWangControl.instance.camerapoint02);
 		Assert.False(Run.Said("exception"));
-	}
-
-	[Fact]
-	public void DoorsOpenOnlyOnceTheCameraHasComeToItsPlace()
-	{
-		Run.Scene("HaiWang");
-		Game.Tap("Rdoor");
-		Assert.False(YiGui.isOpen);
-		DoorsAt(0, 0);
-		Assert.False(Run.Said("Hai_Yigui"));
-
-		for (int i = 0; i < 600 && !HaiWangControl.instance.canmoveto03; i++) Player.Frame();
-		Assert.True(Vector3.Distance(HaiWangControl.instance.camerapoint02.position, Camera.main.transform.position) < 0.1f);
-		Game.Tap("Rdoor");
-		Assert.True(YiGui.isOpen);
-		DoorsAt(150, 210);
-		Assert.True(Run.Said("anim HaiWang: Hai_Yigui"));
 	}
 
 	[Fact]

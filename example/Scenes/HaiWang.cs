@@ -1,6 +1,7 @@
 // The HaiWang scene, built by the host with placeholder art: the wardrobe on the left (doors hinged
 // at its outer edges, three clothes on a rail, the upper-door sensor at its right opening), Neptune
-// on the right, and the camera that comes in to camerapoint02, 4 units before the clothes' plane.
+// on the right, and the camera that comes in to camerapoint02, 4 units before the clothes' plane, and
+// nearer the wardrobe to PointOfCamera while it is open, Neptune still on the screen.
 using UnityEngine;
 
 public static class HaiWang
@@ -24,7 +25,7 @@ public static class HaiWang
 			Art.Place<Rigidbody>(cloth, r => { r.useGravity = false; r.isKinematic = true; });
 			Art.Place<HaiWangCloth>(cloth, c => c.ClothID = i);
 		}
-		Transform point = Art.Make("PointOfCamera", new Vector3(-3, 0, -4), yigui.transform).transform;
+		Transform point = Art.Make("PointOfCamera", new Vector3(-1, 0, -4), yigui.transform).transform;
 		Art.Place<YiGuiControl>(yigui, y => { y.Clothes = clothes; y.PointOfCamera = point; });
 		GameObject sensor = Art.Make("qiaojijianceban", new Vector3(-0.6f, 1.25f, 0), yigui.transform);
 		Art.Box(sensor, new Vector3(0.6f, 3.5f, 1), true);
