@@ -50,7 +50,7 @@ public static class Game
 	{
 		Vector3 at = Camera.main.WorldToScreenPoint(world);
 		if (at.x < 0 || at.x > UnityEngine.Screen.width || at.y < 0 || at.y > UnityEngine.Screen.height)
-			throw new ArgumentException(what + " is off the screen");
+			throw new ArgumentException((what ?? "the point " + world) + " is off the screen");
 		return at;
 	}
 
@@ -62,9 +62,7 @@ public static class Game
 
 	public static void Wait(float seconds) { Player.Run(seconds); }
 
-	public static void TapAt(Vector3 world) { TapAt(world, "the point " + world); }
-
-	static void TapAt(Vector3 world, string what)
+	public static void TapAt(Vector3 world, string what = null)
 	{
 		Vector2 at = Screen(world, what);
 		Touch(at, TouchPhase.Began);
@@ -84,9 +82,7 @@ public static class Game
 	}
 
 	/// <summary>A touch that begins on the object, moves for half a second to the target and ends there.</summary>
-	public static void Drag(string name, Vector3 target) { Drag(name, target, "the point " + target); }
-
-	static void Drag(string name, Vector3 target, string what)
+	public static void Drag(string name, Vector3 target, string what = null)
 	{
 		Vector2 from = Screen(Find(name).transform.position, name), to = Screen(target, what);
 		Touch(from, TouchPhase.Began);

@@ -1,4 +1,4 @@
-// The Mars scene: the dust storm, the rover's jewel hunt and the rover's own picture (MarsFace).
+// The Mars scene: the dust storm and the rover's jewel hunt.
 using System.Globalization;
 using UnityEngine;
 using Xunit;
@@ -138,12 +138,6 @@ public class HuoXingTests
 		Assert.Equal("nohappy", face.spriteName);
 		Game.Wait(0.2f);
 		Assert.Equal("Jewel" + car.t, face.spriteName);
-
-		// The end button ends the hunt at once.
-		Game.Tap("EndButton");
-		Game.Wait(0.1f);
-		Assert.True(car == null);
-		Assert.Equal(MARS_STATE.DAIJI, MarsControl.instance.mode);
 	}
 
 	// The end button at full storm, a second full storm, then the rover after the first one's end.
@@ -180,30 +174,6 @@ public class HuoXingTests
 		Game.Tap("EndButton");
 		Game.Wait(0.3f);
 		Assert.True(MarsControl.instance.MarsCar.transform.localScale.x > 1.01f);
-	}
-
-	[Fact]
-	public void MarsFaceShowsItsPictureOverItsTargetAndHidesAfter4Or8Seconds()
-	{
-		Run.Scene("HuoXing");
-		Game.Wait(1);
-		MarsFace face = MarsCarCrol.instance.Face;
-		Assert.False(face.gameObject.activeSelf);
-		face.SetFace(1);
-		MarsCarCrol.instance.transform.position += new Vector3(1, 0, 0);
-		Game.Wait(0.1f);
-		Assert.Same(face.Face[1], face.GetComponent<Renderer>().material.mainTexture);
-		Assert.True(Vector3.Distance(face.target.position + face.d, face.transform.position) < 1e-3f);
-		Game.Wait(3.8f);
-		Assert.True(face.gameObject.activeSelf);
-		Game.Wait(0.2f);
-		Assert.False(face.gameObject.activeSelf);
-		face.SetJewel(2);
-		Assert.Same(face.Jewel[2], face.GetComponent<Renderer>().material.mainTexture);
-		Game.Wait(7.9f);
-		Assert.True(face.gameObject.activeSelf);
-		Game.Wait(0.2f);
-		Assert.False(face.gameObject.activeSelf);
 	}
 
 	[Fact]

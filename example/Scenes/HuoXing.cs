@@ -142,18 +142,6 @@ public static class HuoXing
 			j.SetActive(false);
 			crol.Jewel[i] = j.transform;
 		}
-		// The rover's own picture over its head (MarsFace), hidden until called.
-		GameObject face = Art.Make("Face", car.transform);
-		Art.Paint(face, Color.white);
-		crol.Face = Art.Place<MarsFace>(face, f =>
-		{
-			f.target = crol.mHead;
-			f.d = new Vector3(0, 0.9f, 0);
-			f.Face = new[] { new Texture { name = "happy" }, new Texture { name = "nohappy" } };
-			f.Jewel = new Texture[4];
-			for (int i = 0; i < 4; i++) f.Jewel[i] = new Texture { name = "Jewel" + (i + 1) };
-		});
-		face.SetActive(false);
 		return car;
 	}
 
