@@ -50,23 +50,21 @@ namespace UnityEngine
 			return s != null && s.playing;
 		}
 
-		// A clip already playing goes on from where it is.
-		public bool Play(string name)
+		public bool Play(string name) { return Play(name, 0); }
+		public void CrossFade(string name) { Play(name, 0.3f); }
+
+		// A clip already playing goes on from where it is; the others stop at once, or play on for fadeLength.
+		bool Play(string name, float fadeLength)
 		{
 			AnimationState s = this[name];
 			if (s == null) return false;
 			queue.Clear();
-			foreach (AnimationState o in states.Values) if (o != s) Stop(o);
+			foreach (AnimationState o in states.Values)
+				if (o == s) continue;
+				else if (fadeLength <= 0) Stop(o);
+				else if (o.playing && o.fade < 0) o.fade = fadeLength;
 			Start(s, false);
 			return true;
-		}
-		public void CrossFade(string name)
-		{
-			AnimationState s = this[name];
-			if (s == null) return;
-			queue.Clear();
-			foreach (AnimationState o in states.Values) if (o != s && o.playing && o.fade < 0) o.fade = 0.3f;
-			Start(s, false);
 		}
 
 		// PlayNow starts the clip from its beginning at once; CompleteOthers once all others have stopped.
