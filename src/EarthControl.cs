@@ -600,7 +600,7 @@ public class EarthControl : MonoBehaviour {
 			}
 			break;
 		case QIQI_STATE.FIREGUN:
-				if(!AnimationStillPlaying(AnimStr.ValueForKey("QQ_Jiaoshui"))){
+				if(!AnimationStillPlaying(AnimStr.ValueForKey("QQ_Jiaoshui"),QiQi)){
 					QiQi.GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("QQ_Jiaoshui1"));
 				}
 				if(PenShui==null){
@@ -613,7 +613,7 @@ public class EarthControl : MonoBehaviour {
 			playtime	+=	Time.deltaTime;
 			// Checked every 5 s. The timer resets whether or not QQ_Huanghu has ended.
 			if(playtime>5){
-				if(!AnimationStillPlaying(AnimStr.ValueForKey("QQ_Huanghu"))){
+				if(!AnimationStillPlaying(AnimStr.ValueForKey("QQ_Huanghu"),QiQi)){
 					SetQiQiState(QIQI_STATE.FLYGOBACK);
 					}
 				playtime = 0;
@@ -650,7 +650,7 @@ public class EarthControl : MonoBehaviour {
 				}
 		}
 		if(QiQimode==2){
-			if(AnimationStillPlaying(AnimStr.ValueForKey("QQ_Jiaoshui"))==false){
+			if(AnimationStillPlaying(AnimStr.ValueForKey("QQ_Jiaoshui"),QiQi)==false){
 					FXManager.instance.SetActive(FXTYPE.WATERGUN,true);
 			}	
 		}
@@ -769,12 +769,13 @@ public class EarthControl : MonoBehaviour {
         }
         return false;
 	}
-	bool AnimationStillPlaying(string animationName)
+	bool AnimationStillPlaying(string animationName, Transform obj = null)
 	{
-		// True only while the clip is playing and under 90% through, so every transition that
-		// waits on it fires at 90% rather than at the clip's end. A clip that is not playing
-		// counts as finished at once.
-		return GetComponent<Animation>().IsPlaying(animationName) && GetComponent<Animation>()[animationName].normalizedTime < 0.9f;
+		// True only while the clip is playing on obj (the earth by default) and under 90% through,
+		// so every transition that waits on it fires at 90% rather than at the clip's end. A clip
+		// that is not playing counts as finished at once.
+		Animation anim = (obj != null ? obj : transform).GetComponent<Animation>();
+		return anim.IsPlaying(animationName) && anim[animationName].normalizedTime < 0.9f;
 	}
 	
 	private void MoveTo(Transform obj,Vector3 target,float v){

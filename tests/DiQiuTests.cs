@@ -94,7 +94,14 @@ public class DiQiuTests
 	{
 		Dry();
 		for (int i = 0; i < 300 && !Run.Said("event 拟人地球-水枪"); i++) Player.Frame();
+		// QiQi's watering intro plays out before its loop and the water start.
+		Animation qiqi = QiMiaoControl.instance.QIQI.GetComponent<Animation>();
+		Game.Wait(0.8f);
+		Assert.True(qiqi.IsPlaying("QQ_Jiaoshui") && !qiqi.IsPlaying("QQ_Jiaoshui1"));
+		Assert.False(FXManager.instance.WaterGun.activeInHierarchy);
+		for (int i = 0; i < 60 && !FXManager.instance.WaterGun.activeInHierarchy; i++) Player.Frame();
 		Game.Wait(350 / 60f);
+		Assert.True(qiqi.IsPlaying("QQ_Jiaoshui1"));
 		Assert.False(Run.Said("Earth_QQ_Hudong2"));
 		Assert.True(Alpha("bole") < 1);
 		Player.Frame();
