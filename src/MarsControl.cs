@@ -14,6 +14,10 @@ public class MarsControl : MonoBehaviour
     public Transform camerapoint02;
     public Transform camerapoint03;
     bool canmoveto03;
+    /// <summary>
+    /// The point the camera is on its way to; a move toward any other point stops.
+    /// </summary>
+    Transform CameraTarget;
     StringUseObj AnimStr;
     bool isClick = true;
     Transform QiQi;
@@ -108,6 +112,8 @@ public class MarsControl : MonoBehaviour
                 SetBody(true);
                 BianShenFx.SetActive(false);
                 canmoveto03 = false;
+                CameraTarget = camerapoint02;
+                StartCoroutine(MoveTopos(camerapoint02));
                 this.transform.position = OriginPos;
                 GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("Mars_Daiji"));
                 mode = MARS_STATE.DAIJI;
@@ -164,6 +170,8 @@ public class MarsControl : MonoBehaviour
                 // Moved far off rather than deactivated, so Update and this object's coroutines
                 // keep running.
                 transform.position = new Vector3(1000f,1000f,1000f);
+                CameraTarget = camerapoint03;
+                StartCoroutine(MoveTopos(camerapoint03));
                 GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("Mars_Daiji"));
                 mode = MARS_STATE.CAR;
                 break;
@@ -197,9 +205,8 @@ public class MarsControl : MonoBehaviour
                 break;
 
             case MARS_STATE.DAIJI:
-                // canmoveto03 turns true only once the camera has reached camerapoint02, so rover
-                // taps are ignored until then.
-                StartCoroutine(MoveTopos(camerapoint02));
+                // canmoveto03 turns true only once the camera has reached camerapoint02, which the
+                // DAIJI entry moves it to, so rover taps are ignored until then.
 
                 if (Input.touchCount == 1)
                 {
@@ -276,7 +283,6 @@ public class MarsControl : MonoBehaviour
                 break;
          
             case MARS_STATE.CAR:
-                StartCoroutine(MoveTopos(camerapoint03));
                 break;
         }
     }
@@ -326,12 +332,13 @@ public class MarsControl : MonoBehaviour
     /// <summary>
     /// The blend fraction is read from the camera's current pose each frame and grows by deltaTime
     /// / 5. At 60 fps it reaches 1 after about 300 frames (5 s), when the camera lands exactly on
-    /// the target. The loop ends on the next frame, once position and angles are within 0.1.
+    /// the target. The loop ends on the next frame, once position and angles are within 0.1, or
+    /// as soon as CameraTarget is another point.
     /// </summary>
     IEnumerator MoveTopos(Transform tra)
     {
         float i = 0;
-        while (true)
+        while (tra == CameraTarget)
         {
             Vector3 sourcePos = Camera.main.transform.position;
             Vector3 sourceRo = Camera.main.transform.eulerAngles;

@@ -71,7 +71,8 @@ public class HuoXingTests
 	public void RoverDrivesToTheWantedJewelDigsItAndWins()
 	{
 		Run.Scene("HuoXing");
-		Game.Wait(5.6f);
+		// Idle from 5.4 s; one camera move to camerapoint02 takes it past 6.2 s.
+		Game.Wait(6.2f);
 		Game.Tap("MarsCar");
 		Assert.False(Run.Said("event 拟人火星-探测器"));
 		Game.Wait(2);
