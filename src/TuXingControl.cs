@@ -179,7 +179,7 @@ public class TuXingControl : MonoBehaviour
 
     /// <summary>
     /// Only acts while isRoll is true. isRoll is set on every step in XUANZHUAN and cleared on a
-    /// win or in MiaoMiao mode 3.
+    /// win, a loss or in MiaoMiao mode 3.
     /// </summary>
     void OnDrag(DragGesture gesture){
         if (isRoll)
@@ -278,7 +278,6 @@ public class TuXingControl : MonoBehaviour
                 break;
 
             case TUXING_STATE.RETURN:
-                BabySystem.EventCount("拟人土星-取得胜利");
                 canmoveto03 = false;
                 WeiLang.IsBegin = false;
                 // The top is only deactivated here. It is destroyed on the next DAIJI entry.
@@ -532,6 +531,7 @@ public class TuXingControl : MonoBehaviour
                         // one element.
                         if (!Body[0].activeSelf)
                         {
+                            BabySystem.EventCount("拟人土星-取得胜利");
                             SetBody(true);
                             Fireworks.SetActive(true);
 
@@ -549,6 +549,7 @@ public class TuXingControl : MonoBehaviour
                 }
                 else
                 {
+                    isRoll = false;
                     if (!Body[0].activeSelf)
                     {
                         SetBody(true);

@@ -103,9 +103,12 @@ public class TuXingTests
 		Game.Wait(2.5f);
 		Assert.True(Run.Said("anim Saturn: Tu_Daiji", since));
 		Assert.False(Run.Said("Tu_Success", since) || Run.Said("sound Win", since) || Saturn.Fireworks.activeSelf);
+		Assert.False(Run.Said("event 拟人土星-取得胜利", since));
 		Assert.True(StarY("cheng") < 0);
 		Game.Wait(2);
 		Assert.Equal(4, Saturn.Tops.Length);
+		// A drag back in idle finds no top to push.
+		Game.Drag("Saturn", new Vector3(2, 0, 0));
 		Assert.False(Run.Said("exception"));
 	}
 
