@@ -14,8 +14,8 @@ public class FaceSprite : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Id 0 shows "happy" and hides after 3 s; StopAllCoroutines cancels any earlier hide. Id 1
-	/// shows "nohappy" with no timer. Other ids do nothing.
+	/// Id 0 shows "happy" and hides after 3 s. Id 1 shows "nohappy" with no timer. Other ids do
+	/// nothing. Both ids, like SetJewel, cancel an earlier hide with StopAllCoroutines.
 	/// </summary>
 	public void SetFace(int id)
 	{
@@ -31,6 +31,7 @@ public class FaceSprite : MonoBehaviour {
 		{
 			tPos.PlayForward();
 			gameObject.SetActive(true);
+			StopAllCoroutines();
 			gameObject.GetComponent<UISprite>().spriteName = "nohappy";			
 		}
 	}
@@ -39,6 +40,7 @@ public class FaceSprite : MonoBehaviour {
 		
 		tPos.PlayForward();
 		gameObject.SetActive(true);
+		StopAllCoroutines();
 		// The name is built from the float, e.g. 2 gives "Jewel2".
 		gameObject.GetComponent<UISprite>().spriteName = "Jewel"+ id;
 	}

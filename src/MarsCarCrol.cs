@@ -144,9 +144,9 @@ public class MarsCarCrol : MonoBehaviour {
 			tempPos.Normalize();
 			Jewel[i].position = tempPos*Interval*i + CarArea.position+ Vector3.up*0.1f;
 		}
-		// Integer Random.Range excludes its upper bound, so the gold jewel comes from every entry
-		// but the last. temp + 1 is the sprite number.
-		int temp = Random.Range(0,Jewel.Length-1);
+		// Integer Random.Range excludes its upper bound, so the gold jewel comes from every entry.
+		// temp + 1 is the sprite number.
+		int temp = Random.Range(0,Jewel.Length);
 		GoldJewel = Jewel[temp];
 		Facesprite.SetJewel(temp +1);
 		t = temp +1;

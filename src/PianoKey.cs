@@ -6,6 +6,7 @@ public class PianoKey : MonoBehaviour {
 	
 	private AudioSource voice = null;
 	private bool isTouch = false;
+	private bool isClearing = false;
 	Quaternion OriginRot;
 	
 	int touchID =-1;
@@ -20,9 +21,10 @@ public class PianoKey : MonoBehaviour {
 	
 	void Update() {
 		// After seven counted presses the key ignores touches until clearTheTime resets the count
-		// half a second later.
-		if(touchTime>=7)
+		// half a second later. Only one reset runs at a time.
+		if(touchTime>=7 && !isClearing)
 		{
+			isClearing = true;
 			StartCoroutine(clearTheTime());
 		}
 		// With no finger down, the key is released and put back at its rest rotation.
@@ -87,6 +89,7 @@ public class PianoKey : MonoBehaviour {
 		transform.rotation = OriginRot;
 		yield return new WaitForSeconds(0.5f);
 		touchTime=0;
+		isClearing = false;
 	}
 		
 	

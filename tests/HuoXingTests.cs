@@ -121,8 +121,7 @@ public class HuoXingTests
 		Game.Wait(8);
 		Game.Tap("MarsCar");
 		MarsCarCrol car = MarsCarCrol.instance;
-		Transform wrong = car.Jewel[car.Jewel.Length - 1];
-		Assert.NotSame(car.GoldJewel, wrong);
+		Transform wrong = System.Array.FindLast(car.Jewel, j => j != car.GoldJewel);
 		Game.Wait(2);
 		Game.TapAt(wrong.position);
 		Until(() => car.mode == 1, 10);
