@@ -1,4 +1,4 @@
-// The Saturn scene (TuXing): the spinning-top game of issue 7.
+// The Saturn scene (TuXing): the spinning-top game.
 using UnityEngine;
 using Xunit;
 
