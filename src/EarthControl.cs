@@ -59,7 +59,7 @@ public class EarthControl : MonoBehaviour {
 	private	bool	isClick	=	true;
 	private bool	issecond	=	false;
 	private	Vector3	lakeposition;
-	private	int QiQimode	=	0;
+	private	int QiQimode	=	QIQI_STATE.DAIJI;
 	private int ParticleHit	=	0;
 	private	int num	=	0;
 
@@ -155,7 +155,7 @@ public class EarthControl : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		QiQimode = 0;
+		QiQimode = QIQI_STATE.DAIJI;
 		QiQi = QiMiaoControl.instance.QIQI;
 		OldQiQiPosition = QiQi.position;
 		AnimStr = StringUseObj.instance;
@@ -193,17 +193,17 @@ public class EarthControl : MonoBehaviour {
 		case QIQI_STATE.DAIJI:
             QiQi.GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("QQ_Daiji"));
 		    QiQi.rotation = Quaternion.Euler(0, -90, 0);
-            QiQimode = 0;
+            QiQimode = QIQI_STATE.DAIJI;
 			break;
 		case QIQI_STATE.FLY:
-			QiQimode = 1;
+			QiQimode = QIQI_STATE.FLY;
 			QiQi.GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("QQ_Piaofu"));
 			break;
 
 		case QIQI_STATE.FIREGUN:
             StartCoroutine(LoadVoice("Water", 0f));
             scripofarrow.start = true;
-            QiQimode = 2;
+            QiQimode = QIQI_STATE.FIREGUN;
 			QiMiaoControl.instance.SetActive(TOOL.WATERGUN,true);
 			QiQi.GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("QQ_Jiaoshui"));
 			BabySystem.EventCount("拟人地球-水枪");
@@ -219,7 +219,7 @@ public class EarthControl : MonoBehaviour {
             StopVoice("Water");
             StartCoroutine(LoadVoice("WakeUp", 0f));
 			scripofarrow.end = true;
-			QiQimode = 3;
+			QiQimode = QIQI_STATE.HAPPY;
 			QiMiaoControl.instance.SetActive(TOOL.WATERGUN,false);
 			FXManager.instance.SetActive(FXTYPE.WATERGUN,false);
 			QiQi.rotation = Quaternion.Euler(0, -180, 0);
@@ -227,7 +227,7 @@ public class EarthControl : MonoBehaviour {
 			break;
 
 		case QIQI_STATE.FLYGOBACK:
-			QiQimode = 4;
+			QiQimode = QIQI_STATE.FLYGOBACK;
 			QiQi.rotation = Quaternion.Euler(0, 90, 0);
 			QiQi.GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("QQ_Piaofu"));
 			break;
@@ -544,7 +544,7 @@ public class EarthControl : MonoBehaviour {
                     {
                         BabySystem.EventCount("拟人地球-干涸地球");
                     }
-                    if (hit.transform.name == this.transform.name && QiQimode==2)
+                    if (hit.transform.name == this.transform.name && QiQimode==QIQI_STATE.FIREGUN)
                     {
 						BabySystem.EventCount("拟人地球-喷水-点地球");
                     }
@@ -649,7 +649,7 @@ public class EarthControl : MonoBehaviour {
 					GetComponent<Animation>().CrossFade(AnimStr.ValueForKey("Earth_QQ_Hudong1_Loop"));
 				}
 		}
-		if(QiQimode==2){
+		if(QiQimode==QIQI_STATE.FIREGUN){
 			if(AnimationStillPlaying(AnimStr.ValueForKey("QQ_Jiaoshui"),QiQi)==false){
 					FXManager.instance.SetActive(FXTYPE.WATERGUN,true);
 			}	
