@@ -107,8 +107,6 @@ public class EarthControl : MonoBehaviour {
 
 		BabySystem.HideAdView();
 
-		Quaternion rot = Quaternion.identity;
-		rot.eulerAngles = new Vector3 (0, 180, 0);
 		NormallEarth = Instantiate(ScenePrefab);
 		// These child names must match ScenePrefab's hierarchy; otherwise the fields stay null and
 		// Start throws.
@@ -347,8 +345,7 @@ public class EarthControl : MonoBehaviour {
                     // Any single-finger touch counts as activity and restarts the 30 s timer.
                     delaytime = 0;
                     Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
-                    RaycastHit[] hits;
-                    hits = Physics.RaycastAll(ray);
+                    RaycastHit[] hits = Physics.RaycastAll(ray);
                     if (Input.GetTouch(0).phase == TouchPhase.Began && isClick)
                     {
                         isClick = false;
@@ -494,14 +491,11 @@ public class EarthControl : MonoBehaviour {
 					float a =  Mathf.Lerp(EarthGanku[i].color.a,1,0.0099f);
 					EarthGanku[i].color=new Color(EarthGanku[i].color.r,EarthGanku[i].color.g,EarthGanku[i].color.b,a);
 				}
-				float b1 = Mathf.Lerp(E_plane.a, 1, 0.0099f);
-				E_plane.a = b1;
+				E_plane.a = Mathf.Lerp(E_plane.a, 1, 0.0099f);
 				EarthPlane.GetComponent<Renderer> ().material.color = E_plane;
-				float c = Mathf.Lerp (E_tree.a, 0, 0.0099f);
-				E_tree.a = c;
+				E_tree.a = Mathf.Lerp (E_tree.a, 0, 0.0099f);
 				Tree.GetComponent<Renderer> ().material.color = E_tree;
-				float d = Mathf.Lerp (E_mountain.a, 0, 0.0099f);
-				E_mountain.a = d;
+				E_mountain.a = Mathf.Lerp (E_mountain.a, 0, 0.0099f);
 				Mountain.GetComponent<Renderer>().material.color = E_mountain;
 				Lake.position = Vector3.Lerp (Lake.position, new Vector3 (Lake.position.x, -0.5f, Lake.position.z), 0.0099f);
 				Leaf.GetComponent<Animation> () ["leaf"].speed = -0.3f;
@@ -509,8 +503,7 @@ public class EarthControl : MonoBehaviour {
 				// exactly 0, which the Lerp alone would not give.
 				if(E_tree.a<0.1f){
 					for(int i=0;i<EarthGanku.Length;i++){
-						float a =  1;
-						EarthGanku[i].color=new Color(EarthGanku[i].color.r,EarthGanku[i].color.g,EarthGanku[i].color.b,a);
+						EarthGanku[i].color=new Color(EarthGanku[i].color.r,EarthGanku[i].color.g,EarthGanku[i].color.b,1);
 					}
 					E_plane.a = 1;
 					EarthPlane.GetComponent<Renderer> ().material.color = E_plane;
@@ -730,16 +723,13 @@ public class EarthControl : MonoBehaviour {
 			EarthGanku[i].color=new Color(EarthGanku[i].color.r,EarthGanku[i].color.g,EarthGanku[i].color.b,a);
 		}
 
-		float b = Mathf.Lerp(E_plane.a, 0, 0.006f);
-		E_plane.a = b;
+		E_plane.a = Mathf.Lerp(E_plane.a, 0, 0.006f);
 		EarthPlane.GetComponent<Renderer> ().material.color = E_plane;
 
-		float c = Mathf.Lerp (E_tree.a, 1, 0.006f);
-		E_tree.a = c;
+		E_tree.a = Mathf.Lerp (E_tree.a, 1, 0.006f);
 		Tree.GetComponent<Renderer> ().material.color = E_tree;
 
-		float d = Mathf.Lerp (E_mountain.a, 1, 0.006f);
-		E_mountain.a = d;
+		E_mountain.a = Mathf.Lerp (E_mountain.a, 1, 0.006f);
 		Mountain.GetComponent<Renderer>().material.color = E_mountain;
 
 		Lake.position = Vector3.Lerp (Lake.position, lakeposition, 0.006f);
@@ -782,9 +772,7 @@ public class EarthControl : MonoBehaviour {
 		// This approach scales with frame rate. With v = 4 at 60 fps it covers 6.7% of the
 		// remaining gap per frame. Lerp clamps t, so once v*deltaTime reaches 1 the object snaps
 		// to the target.
-		Vector3 p = Vector3.Lerp (obj.position, target, v*Time.deltaTime);
-
-		obj.position = p;
+		obj.position = Vector3.Lerp (obj.position, target, v*Time.deltaTime);
 	}
 
 	/// <summary>
@@ -804,8 +792,7 @@ public class EarthControl : MonoBehaviour {
 				isClick = false;
 				StartCoroutine("TimeClickLimit");
 				Ray ray = Camera.main.ScreenPointToRay (Input.GetTouch (0).position);
-				RaycastHit[] hits;
-				hits = Physics.RaycastAll (ray);
+				RaycastHit[] hits = Physics.RaycastAll (ray);
 				for (int i = 0; i < hits.Length; i++) {
 						if (hits [i].transform.name == "WaterGunTrigger") {
 							hitpoint	=	hits[i].point;
@@ -824,8 +811,7 @@ public class EarthControl : MonoBehaviour {
 
 
 				Ray ray2 = Camera.main.ScreenPointToRay (Input.GetTouch (0).position);
-				RaycastHit[] hits2;
-				hits2 = Physics.RaycastAll (ray2);
+				RaycastHit[] hits2 = Physics.RaycastAll (ray2);
 				for (int i = 0; i < hits2.Length; i++) {
 			
 

@@ -33,7 +33,6 @@ public class JewelCrol : MonoBehaviour {
 	}
 
 	void MoveTo(Transform obj,Vector3 target,float v) {
-		Vector3 tempPos = Vector3.Lerp(obj.position,target,v*Time.deltaTime);
-		obj.position = tempPos;
+		obj.position = Vector3.Lerp(obj.position,target,v*Time.deltaTime);
 	}
 }

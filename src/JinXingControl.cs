@@ -588,9 +588,7 @@ public class JinXingControl : MonoBehaviour
     }
     void MoveTo(Transform obj, Vector3 target, float v)
     {
-        Vector3 orP = Vector3.zero;
-        orP = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
-        obj.position = orP;
+        obj.position = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
     }
 
 

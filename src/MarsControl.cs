@@ -321,8 +321,7 @@ public class MarsControl : MonoBehaviour
     {
         // Eases by a fraction of the remaining distance. With v = 2 at 60 fps, each frame covers
         // about 3.3% of the gap.
-        Vector3 middle = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
-        obj.position = middle;
+        obj.position = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
     }
     bool AnimationStillPlaying(string animationName)
     {

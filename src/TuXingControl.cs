@@ -596,10 +596,8 @@ public class TuXingControl : MonoBehaviour
     void CheckRange()
     {
         // Clamps only x and y into rect. z is left as it is.
-        float xValue = Mathf.Clamp(TargetPoint.x, rect.xMin, rect.xMax);
-        float yValue = Mathf.Clamp(TargetPoint.y, rect.yMin, rect.yMax);
-        TargetPoint.x = xValue;
-        TargetPoint.y = yValue;
+        TargetPoint.x = Mathf.Clamp(TargetPoint.x, rect.xMin, rect.xMax);
+        TargetPoint.y = Mathf.Clamp(TargetPoint.y, rect.yMin, rect.yMax);
     }
 
     /// <summary>
@@ -654,8 +652,7 @@ public class TuXingControl : MonoBehaviour
     /// </summary>
     void MoveTo(Transform obj, Vector3 target, float v)
     {
-        Vector3 targetDis = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
-        obj.position = targetDis;
+        obj.position = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
     }
 
     /// <summary>
@@ -829,8 +826,7 @@ public class TuXingControl : MonoBehaviour
 
     public void FroceMoveto(Transform obj, Vector3 target, float v)
     {
-        Vector3 targetDis = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
-        obj.position = targetDis;
+        obj.position = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
     }
 
     /// <summary>

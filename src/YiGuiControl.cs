@@ -154,7 +154,6 @@ public class YiGuiControl : MonoBehaviour
                     case TouchPhase.Moved:
                         if (MoveObject != null)
                         {
-                            Vector3 orPos = Camera.main.WorldToScreenPoint(MoveObject.transform.position);
                             // The dragged cloth is kept 4 units in front of the camera, under the
                             // finger.
                             MoveObject.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 4f));
@@ -224,9 +223,7 @@ public class YiGuiControl : MonoBehaviour
     }
     void MoveTo(Transform obj, Vector3 target, float v)
     {
-        Vector3 orP = Vector3.zero;
-        orP = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
-        obj.position = orP;
+        obj.position = Vector3.Lerp(obj.position, target, v * Time.deltaTime);
     }
 
 }
