@@ -71,7 +71,7 @@ public class GlobalData : MonoBehaviour {
         // Skipped during an active transition, so no second loading screen appears.
         if (!SMTransition.IsLoading)
         {
-            loadingObj = Instantiate(loadingPrefab) as GameObject;
+            loadingObj = Instantiate(loadingPrefab);
         }
     }
 }

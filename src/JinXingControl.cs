@@ -91,9 +91,9 @@ public class JinXingControl : MonoBehaviour
         sound.transform.FindChild("Piano").GetComponent<AudioSource>().clip = Talmenix.BabyModule.BabySound.LoadClip("JinXing/Piano");
         //创建场景和钢琴
         Instantiate(ScenePrefab).transform.parent = GameObject.Find("Tool").transform;
-        Keyboard = ((GameObject)Instantiate(KeyboardPrefab)).transform;
+        Keyboard = Instantiate(KeyboardPrefab).transform;
         Keyboard.transform.parent = GameObject.Find("Tool").transform;
-        MoFaZhang = (GameObject)Instantiate(MoFaZhangPrefab);
+        MoFaZhang = Instantiate(MoFaZhangPrefab);
         MoFaZhang.transform.parent = GameObject.Find("Tool").transform;
         BabySystem.EventCount("进入拟人金星");
 
@@ -119,7 +119,7 @@ public class JinXingControl : MonoBehaviour
         demotimethree = 0;
         //读取琴键
         piano = GameObject.Find("piano").transform;
-        Script = ((TipofScale)piano.transform.GetComponent("TipofScale"));
+        Script = (TipofScale)piano.transform.GetComponent("TipofScale");
         //取辐射粒子效果
         Caidai = GameObject.Find("xingguang").GetComponent<ParticleSystem>();
         Caidai.gameObject.SetActive(false);

@@ -154,7 +154,7 @@ public class MarsCarCrol : MonoBehaviour {
 	IEnumerator destroy(float sec) {
 		yield return new WaitForSeconds(sec);
 		// The replacement car is parented under "Tool" before this one is destroyed.
-		MarsControl.instance.MarsCar = (GameObject)Instantiate(MarsControl.instance.CarPrefab);
+		MarsControl.instance.MarsCar = Instantiate(MarsControl.instance.CarPrefab);
 		MarsControl.instance.MarsCar.transform.parent = GameObject.Find("Tool").transform;
 		Destroy(gameObject);
 		MarsControl.instance.SetState(MARS_STATE.DAIJI);

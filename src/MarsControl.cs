@@ -53,7 +53,7 @@ public class MarsControl : MonoBehaviour
         // throws.
         GameObject.Instantiate(ScenePrefab).transform.parent = GameObject.Find("Tool").transform;
 
-        MarsCar = GameObject.Instantiate(CarPrefab) as GameObject;
+        MarsCar = GameObject.Instantiate(CarPrefab);
         Script = (TipofScale)MarsCar.transform.GetComponent("TipofScale");
         MarsCar.transform.parent = GameObject.Find("Tool").transform;
         // Unparented so the camera targets stay put when this object is sent to (1000,1000,1000)
@@ -158,7 +158,7 @@ public class MarsControl : MonoBehaviour
                 EndGameCrol.instance.ShowEngBtn();
                 SetBody(false);
                 mode = MARS_STATE.FENG;
-                Stone = GameObject.Instantiate(StonePrefab) as GameObject;
+                Stone = GameObject.Instantiate(StonePrefab);
                 Stone.transform.parent = GameObject.Find("Tool").transform;
                 break;
 
