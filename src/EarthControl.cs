@@ -46,7 +46,7 @@ public class EarthControl : MonoBehaviour {
 	public	 Transform PointofQiQi;
 
 	private int presentState;
-	private int h=0;
+	private int flowerIndex=0;
 	public	int f=0;
 	private float delaytime=0;
 	private float deltime=0;
@@ -164,7 +164,7 @@ public class EarthControl : MonoBehaviour {
 		E_mountain = Mountain.GetComponent<Renderer>().material.color;
 		lakeposition = Lake.position;
         num = 0;
-        h = 0;
+        flowerIndex = 0;
         f = 0;
         delaytime = 0;
         playtime = 0;
@@ -401,12 +401,12 @@ public class EarthControl : MonoBehaviour {
                                 {
                                     // Too close to the Box object. The return leaves Update for
                                     // this frame, skipping everything after it, including the QiQi
-                                    // switch, and h does not advance.
+                                    // switch, and flowerIndex does not advance.
                                     if (Vector3.Distance(hits[Floori].point, _tree.transform.position) < 1.4f)
                                     {
                                         return;
                                     }
-                                    GameObject flowers = (GameObject)Instantiate(Flowers[h], hits[Floori].point, Quaternion.identity);
+                                    GameObject flowers = (GameObject)Instantiate(Flowers[flowerIndex], hits[Floori].point, Quaternion.identity);
                                     BabySystem.EventCount("拟人地球-草地开花");
                                     flowers.tag = "Flowers";
                                     flowers.transform.parent = GameObject.Find("Tool").transform;
@@ -426,16 +426,16 @@ public class EarthControl : MonoBehaviour {
                                         Guangxiao.SetActive(false);
                                     }
                                 }
-                                // h cycles 0, 1, 2 through Flowers, so the array needs at least
-                                // three entries. It advances even when the spot was rejected for
-                                // crowding.
-                                if (h < 2)
+                                // flowerIndex cycles 0, 1, 2 through Flowers, so the array needs
+                                // at least three entries. It advances even when the spot was
+                                // rejected for crowding.
+                                if (flowerIndex < 2)
                                 {
-                                    h = h + 1;
+                                    flowerIndex = flowerIndex + 1;
                                 }
                                 else
                                 {
-                                    h = 0;
+                                    flowerIndex = 0;
                                 }
                             }
                         }

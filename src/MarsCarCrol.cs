@@ -140,16 +140,16 @@ public class MarsCarCrol : MonoBehaviour {
 		float Interval =CarArea.localScale.y/(Jewel.Length+1) -0.1f;
 		for(int i = 0; i < Jewel.Length; i++){
 			Jewel[i].gameObject.SetActive(true);
-			Vector3 tempPos = new Vector3(Random.Range(-1f,1f),-0.01f,Random.Range(-1f,1f));
-			tempPos.Normalize();
-			Jewel[i].position = tempPos*Interval*i + CarArea.position+ Vector3.up*0.1f;
+			Vector3 direction = new Vector3(Random.Range(-1f,1f),-0.01f,Random.Range(-1f,1f));
+			direction.Normalize();
+			Jewel[i].position = direction*Interval*i + CarArea.position+ Vector3.up*0.1f;
 		}
-		// Integer Random.Range excludes its upper bound, so the gold jewel comes from every entry.
-		// temp + 1 is the sprite number.
-		int temp = Random.Range(0,Jewel.Length);
-		GoldJewel = Jewel[temp];
-		Facesprite.SetJewel(temp +1);
-		t = temp +1;
+		// Integer Random.Range excludes its upper bound, so any jewel can be the gold one.
+		// goldIndex + 1 is the sprite number.
+		int goldIndex = Random.Range(0,Jewel.Length);
+		GoldJewel = Jewel[goldIndex];
+		Facesprite.SetJewel(goldIndex +1);
+		t = goldIndex +1;
 	}
 	IEnumerator destroy(float sec) {
 		yield return new WaitForSeconds(sec);

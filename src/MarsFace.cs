@@ -35,16 +35,16 @@ public class MarsFace : MonoBehaviour
     {
         gameObject.SetActive(true);
         GetComponent<Renderer>().material.mainTexture = Face[id];
-        StartCoroutine(destroy(4f));
+        StartCoroutine(Hide(4f));
     }
     public void SetJewel(int id)
     {
         gameObject.SetActive(true);
         GetComponent<Renderer>().material.mainTexture = Jewel[id];
-        StartCoroutine(destroy(8f));
+        StartCoroutine(Hide(8f));
     }
 
-    IEnumerator destroy(float time)
+    IEnumerator Hide(float time)
     {
         yield return new WaitForSeconds(time);
         gameObject.SetActive(false);
